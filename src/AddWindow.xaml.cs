@@ -12,12 +12,12 @@ namespace WampDomainCreator
     public partial class AddWindow : Window
     {
 
-        private HostTools hostools;
-        private Httpd_tool httpdtols;
+        private HostTools hosttools;
+        private Httpd_tool httpdtools;
         public AddWindow(MainWindow mwindowin)
         {
-            this.hostools = mwindowin.hosttols;
-            this.httpdtols = mwindowin.httpdtools; 
+            this.hosttools = mwindowin.hosttools;
+            this.httpdtools = mwindowin.httpdtools; 
             InitializeComponent();
            
         }
@@ -69,8 +69,8 @@ namespace WampDomainCreator
             }
            
 
-            hostools.addDomainToHost(domain);
-            httpdtols.addDomain(domain, dirpath);
+            hosttools.addDomainToHost(domain);
+            httpdtools.addDomain(domain, dirpath);
             this.Close(); 
         }
     }

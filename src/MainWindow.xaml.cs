@@ -15,7 +15,7 @@ namespace WampDomainCreator
     public partial class MainWindow : Window
     {
         IniFile inifile;
-        public HostTools hosttols;
+        public HostTools hosttools;
         public Httpd_tool httpdtools; 
 
         public MainWindow()
@@ -23,26 +23,26 @@ namespace WampDomainCreator
             InitializeComponent();
             inifile = new IniFile();
             inifile.loadIni();
-            hosttols = new HostTools();
+            hosttools = new HostTools();
             httpdtools = new Httpd_tool(inifile);
 
             uitbconf.Text = inifile.inival_conffilepath;
 
             
-            printdomian(); 
+            printdomain(); 
 
 
         }
 
-        public void printdomian()
+        public void printdomain()
         {
-            printdomianHost();
+            printdomainHost();
             printdomainHttpd(); 
         }
 
-        public void printdomianHost()
+        public void printdomainHost()
         {
-            List<HostTools.MyDomainInfo> mydomainlist = hosttols.listdomainfromhost();
+            List<HostTools.MyDomainInfo> mydomainlist = hosttools.listdomainfromhost();
             ui_hostdomain.Children.Clear();
             for(int i =0; i <mydomainlist.Count; i ++)
             {
@@ -87,7 +87,7 @@ namespace WampDomainCreator
                     inifile.inival_conffilepath = filepath;
                     uitbconf.Text = filepath; 
                     inifile.saveIni();
-                    printdomian();
+                    printdomain();
 
                 }
             }
@@ -101,7 +101,7 @@ namespace WampDomainCreator
         private void addclick(object sender, RoutedEventArgs e)
         {
             new AddWindow(this).ShowDialog();
-            printdomian(); 
+            printdomain(); 
         }
 
 

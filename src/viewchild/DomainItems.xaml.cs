@@ -36,15 +36,15 @@ namespace WampDomainCreator.viewchild
             {
                 if (MessageBox.Show("betulan mau delete domain  " + ui_namadomain.Text + " ?", "Confirm", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 {
-                    mainwindow.hosttols.deleteDomain(fullconfigline);
-                    mainwindow.printdomian(); 
+                    mainwindow.hosttools.deleteDomain(fullconfigline);
+                    mainwindow.printdomain(); 
                 }
             }else{
                
                 if (MessageBox.Show("betulan mau delete domain  " + ui_namadomain.Text + " ?", "Confirm", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 {
                     mainwindow.httpdtools.removeDomain(fullconfigline);
-                    mainwindow.printdomian(); 
+                    mainwindow.printdomain(); 
                 }
             }
         }
