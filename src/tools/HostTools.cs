@@ -72,16 +72,16 @@ namespace WampDomainCreator.tools
             string newconffulltext = "";
             while ((textline = reader.ReadLine()) != null)
             {
-                bool runiginoro = false;
+                bool skipline = false;
                 if (!textline.StartsWith("#"))
                 {
                     if (textline == fulline)
                     {
-                        runiginoro = true;//ini biar ga di write
+                        skipline = true;//ini biar ga di write
                     }
                                                     
                 }
-                if (!runiginoro)
+                if (!skipline)
                 {
                     newconffulltext += textline + System.Environment.NewLine;
                 }

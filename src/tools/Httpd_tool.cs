@@ -146,7 +146,7 @@ namespace WampDomainCreator.tools
         {
            
             String newconffulltext = "";
-            bool skiping = false;
+            bool skipping = false;
             String textline;
              StreamReader reader = new StreamReader(inifiletools.inival_conffilepath);
   
@@ -154,15 +154,15 @@ namespace WampDomainCreator.tools
             {
                 if (textline == MARK_START_DOMAIN + domain)
                 {
-                    skiping = true;
+                    skipping = true;
                 }
 
-                if (!skiping)
+                if (!skipping)
                 {
                     newconffulltext += (textline + System.Environment.NewLine);
                 }
                 if (textline.StartsWith(MARK_END_DOMAIN)) {
-                    skiping = false; 
+                    skipping = false; 
                 }
                
              }
