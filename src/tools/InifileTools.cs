@@ -8,7 +8,7 @@ namespace WampDomainCreator.tools
     {
         public static String INIFILENAME = "adc_setting.ini";
 
-        public static String PERFIXVAR = "inival_"; 
+        public static String PREFIXVAR = "inival_"; 
 
         private String appfolder;
         private String inifilepath;
@@ -27,24 +27,24 @@ namespace WampDomainCreator.tools
             }
             StreamReader reader = new StreamReader(inifilepath);
             String textline;
-            FieldInfo[] allfiled = this.GetType().GetFields();
+            FieldInfo[] allfields = this.GetType().GetFields();
             while((textline = reader.ReadLine()) !=null){
                
 
                 try
                 {
 
-                    foreach(FieldInfo inffo in allfiled){
+                    foreach(FieldInfo info in allfields){
 
-                        string fieldname = inffo.Name;
-                        if (fieldname.StartsWith(PERFIXVAR))
+                        string fieldname = info.Name;
+                        if (fieldname.StartsWith(PREFIXVAR))
                         {
                             string keyname = fieldname + ":";
                             if (textline.StartsWith(keyname))
                             {
                                 string val = textline.Substring(keyname.Length);
 
-                                inffo.SetValue(this, val);
+                                info.SetValue(this, val);
                             }
                         }
                     }
@@ -65,13 +65,13 @@ namespace WampDomainCreator.tools
 
             try
             {
-                foreach (FieldInfo inffo in this.GetType().GetFields())
+                foreach (FieldInfo info in this.GetType().GetFields())
                 {
-                    string fieldname = inffo.Name;
-                    if (fieldname.StartsWith(PERFIXVAR))
+                    string fieldname = info.Name;
+                    if (fieldname.StartsWith(PREFIXVAR))
                     {
                         string keyname = fieldname + ":";
-                       String valueis =(String) inffo.GetValue(this);
+                       String valueis =(String) info.GetValue(this);
                        if (valueis != null)
                        {
                            fulltextsave += (keyname + valueis + System.Environment.NewLine);
